@@ -195,7 +195,7 @@ public class Controller : Animal
     //(string Data = 1|UnitName|F|(-68.3,0.3,308.5)|(1,0,0))
     public void SetData()
     {
-        if(!IsEnemy)
+        if(IsEnemy)
         {
             return;
         }
@@ -2206,7 +2206,7 @@ public class Controller : Animal
                     Players[i].GetComponent<Controller>().isLanding = false;
 
                 }
-                PlayAnimation("egin");
+                PlayAnimation("FlyBegin");
                 CharactorAnimator.SetFloat("Fly", 1);
                 StartCoroutine(flying());
             }

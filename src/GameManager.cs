@@ -1,0 +1,52 @@
+using UnityEngine;
+
+// Expects HUD buttons "PowerAttack", "PowerAttackLock", "ElectricAttack", "ElectricAttackLock"
+// (the lock buttons call ControllerUi.OnLockButtonPress) and an EffectReferance effect "TimeTravel".
+public class GameManager : SingletonForScripts<GameManager> {
+
+	public enum GameState {
+		GamePlay
+	}
+
+	public GameState CurrentGameState;
+
+	public void SetGameState(GameState state) {
+		CurrentGameState = state;
+	}
+
+	// Every den reads or writes its ownership record once UserPrefs is loaded.
+	public void LoadDataAfterUserPrefLoad() {
+		foreach (DenScript den in FindObjectsOfType<DenScript>()) {
+			den.Call_At_Start();
+		}
+	}
+
+	// A held charge shows the attack button, none shows its lock button instead.
+	public void SpecialAttackButtons() {
+		UIReferenceManager ui = SingletonForScripts<UIReferenceManager>.Instance;
+		if (UserPrefs.PowerAttack > 0) {
+			ui.ShowButton("PowerAttack");
+			ui.HideButton("PowerAttackLock");
+		} else {
+			ui.HideButton("PowerAttack");
+			ui.ShowButton("PowerAttackLock");
+		}
+		if (UserPrefs.ElectricAttack > 0) {
+			ui.ShowButton("ElectricAttack");
+			ui.HideButton("ElectricAttackLock");
+		} else {
+			ui.HideButton("ElectricAttack");
+			ui.ShowButton("ElectricAttackLock");
+		}
+	}
+
+	// Shown for the six seconds the sleep lasts (Controller.StartTimeTravel to EndTimeTravel).
+	public void Start_TimeTravel() {
+		SingletonForScripts<EffectReferance>.Instance.ShowEffect("TimeTravel");
+		Invoke("End_TimeTravel", 6f);
+	}
+
+	void End_TimeTravel() {
+		SingletonForScripts<EffectReferance>.Instance.HideEffect("TimeTravel");
+	}
+}

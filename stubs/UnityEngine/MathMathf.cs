@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine's Mathf (UnityEngine): float maths helpers.
+namespace UnityEngine {
+	public static class Mathf {
+		public const float PI = 3.14159274f;
+		public const float Infinity = float.PositiveInfinity;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+
+		public static float Abs(float f) { return System.Math.Abs(f); }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
+		public static float Sin(float f) { return (float)System.Math.Sin(f); }
+		public static float Cos(float f) { return (float)System.Math.Cos(f); }
+		public static float Tan(float f) { return (float)System.Math.Tan(f); }
+		public static float Asin(float f) { return (float)System.Math.Asin(f); }
+		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
+		public static int RoundToInt(float f) { return (int)System.Math.Round(f, System.MidpointRounding.ToEven); }
+	}
+}
