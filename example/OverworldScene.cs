@@ -74,9 +74,9 @@ public static class OverworldScene {
 		GameObject rocks = Make.Obj("Rocks", null, Vector3.zero);
 		Make.Obj("Rock", rocks.transform, new Vector3(30, 0, -30));
 		GameObject pickups = Make.Obj("Pickups", null, Vector3.zero);
-		Pickup("ElectricOrb", "ElectricAttack", pickups.transform, new Vector3(-10, 1, -20));
-		Pickup("GoldChest", "Gold", pickups.transform, new Vector3(10, 1, -20));
-		Pickup("PowerOrb", "PowerAttack", pickups.transform, new Vector3(0, 1, -30));
+		Pickup("ElectricOrb", "ElectricAttack", pickups.transform, new Vector3(-20, 1, 0));
+		Pickup("GoldChest", "Gold", pickups.transform, new Vector3(0, 1, -20));
+		Pickup("PowerOrb", "PowerAttack", pickups.transform, new Vector3(20, 1, 0));
 		forest.SetActive(false);
 		rocks.SetActive(false);
 		pickups.SetActive(false);
@@ -163,6 +163,15 @@ public static class OverworldScene {
 		Make.OnClick(Make.Button("Map", h, 1000, 680), miniMap, "SetActive");
 		Make.OnClick(Make.Button("Leaderboard", h, 1100, 680), config, "ShowLeaderBoard");
 		Make.OnClick(Make.Button("NightVision", h, 1200, 680), effects, "ActiveNightVision");
+
+		// A health bar with five points (HealthSystem).
+		GameObject bar = Make.UI("HealthBar", h, 640, 640, 300, 20);
+		HealthSystem healthBar = bar.AddComponent<HealthSystem>();
+		healthBar.HealthBarFillImage = bar.AddComponent<Image>();
+		healthBar.Points = new Image[5];
+		for (int i = 0; i < 5; i++) {
+			healthBar.Points[i] = Make.UI("Point" + (i + 1), bar.transform, 520 + 60 * i, 620, 16, 16).AddComponent<Image>();
+		}
 
 		Make.Panel("BloodSplash", h, 640, 360, 1280, 720, false);
 		for (int i = 1; i <= 3; i++) {

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -30,6 +29,10 @@ public static class ScreenPrinter {
 				+ ", " + (c.isLanding ? "landed" : "flying") + (c.IsDeath ? ", dead" : ""));
 			s.AppendLine("  health " + N(c.getHealth()) + "/" + c.Health + ", hunger " + N(st.CurrentHunger) + "/" + N(st.MaxHunger)
 				+ ", thirst " + N(st.CurrentThirst) + "/" + N(st.MaxThirst) + ", stamina " + N(st.CurrentSpeedStamina) + "/" + N(st.MaxSpeedStamina));
+			PlayerCollisionSystem p = leader.GetComponent<PlayerCollisionSystem>();
+			s.AppendLine("  walk speed " + N(c.WalkSpeed) + (p.isSprint ? ", sprinting" : "") + (p.isSneak ? ", sneaking" : "") + (p.isSwim ? ", in water" : "")
+				+ (c.isGrabed ? ", carrying" : "") + (c.isResting ? ", resting" : "") + (!c.isWakeUp ? ", asleep" : "") + (c.isMate ? ", mating" : "")
+				+ (c.activePowerAttack ? ", power attack on" : "") + (c.isElectricAttack ? ", electric attack" : ""));
 		}
 		s.AppendLine("Level: " + (UserPrefs.CurrentLevel + 1) + ", XP " + UserPrefs.CurrentLevelXP
 			+ "; charges: power " + UserPrefs.PowerAttack + ", electric " + UserPrefs.ElectricAttack
@@ -43,9 +46,15 @@ public static class ScreenPrinter {
 			foreach (HudItem item in Object.FindObjectsOfType<HudItem>()) {
 				Image image = item.GetComponent<Image>();
 				string extra = image != null && image.sprite != null ? "[" + image.sprite.name + "]" : "";
-				Text label = item.GetComponentInChildren<Text>();
-				if (label != null && label.text != "" && item.GetComponent<Button>() != null) {
-					extra += "(" + label.text + ")";
+				for (int i = 0; i < item.transform.childCount; i++) {
+					Text label = item.transform.GetChild(i).GetComponent<Text>();
+					if (label != null && label.text != "" && item.GetComponent<Button>() != null) {
+						extra += "(" + label.text + ")";
+					}
+				}
+				Transform fill = item.transform.FindChild("FillAmount");
+				if (fill != null && fill.GetComponent<Image>().fillAmount > 0) {
+					extra += "{" + N(fill.GetComponent<Image>().fillAmount) + "}";
 				}
 				shown.Add(item.name + extra);
 			}
@@ -102,7 +111,8 @@ public static class ScreenPrinter {
 				continue;
 			}
 			Controller c = member.StatsOf.GetComponent<Controller>();
-			s.AppendLine("Pride: " + member.LionName.text + " (" + member.StatsOf.tag + ", " + (c.isFemale ? "F" : "M") + ") at " + member.StatsOf.transform.position
+			string tint = member.StatsOf.transform.FindChild("dragon").GetComponent<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
+			s.AppendLine("Pride: " + member.LionName.text + " (" + member.StatsOf.tag + ", " + (c.isFemale ? "F" : "M") + ", tint " + tint + ") at " + member.StatsOf.transform.position
 				+ ", health " + N(member.CurrentHealth) + "/" + N(member.MaxHealth) + (member.DeathTimerText.text != "" ? ", back in " + member.DeathTimerText.text : ""));
 		}
 	}
@@ -128,11 +138,23 @@ public static class ScreenPrinter {
 				+ (follow.target != null ? ", following " + follow.target.parent.name : "");
 		}
 		s.AppendLine(view + (on.Count > 0 ? "; effects: " + string.Join(" ", on) : ""));
+		List<string> sounds = new List<string>();
+		foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>()) {
+			if (source.isPlaying && source.clip != null) {
+				sounds.Add(source.clip.name);
+			}
+		}
+		if (sounds.Count > 0) {
+			s.AppendLine("Sounds: " + string.Join(" ", sounds));
+		}
 		LevelMap map = Object.FindObjectOfType<LevelMap>();
 		if (map != null) {
 			ScrollRect scroll = map.Map.parent.GetComponent<ScrollRect>();
 			s.AppendLine("Map: player blip " + map.PlayerBlip.localPosition + " arrow " + N(map.PlayerBlip.GetChild(0).localEulerAngles.z)
 				+ ", scroll " + N(scroll.horizontalNormalizedPosition) + " " + N(scroll.verticalNormalizedPosition));
+		}
+		foreach (FireballObject ball in Object.FindObjectsOfType<FireballObject>()) {
+			s.AppendLine("Fireball at " + ball.transform.position + " flying to " + ball.TargetPosition);
 		}
 		foreach (GameObject mark in GameObject.FindGameObjectsWithTag("Target")) {
 			ElectricAttakMarkTarget target = mark.GetComponent<ElectricAttakMarkTarget>();

@@ -5,7 +5,6 @@ using UnityEngine;
 namespace UnityStandardAssets.CrossPlatformInput {
 	public static class CrossPlatformInputManager {
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
-		static HashSet<string> held = new HashSet<string>();
 		static HashSet<string> pressed = new HashSet<string>();
 		static HashSet<string> released = new HashSet<string>();
 
@@ -14,16 +13,8 @@ namespace UnityStandardAssets.CrossPlatformInput {
 			return axes.TryGetValue(name, out value) ? value : 0f;
 		}
 
-		public static float GetAxisRaw(string name) {
-			return GetAxis(name);
-		}
-
 		public static void SetAxis(string name, float value) {
 			axes[name] = value;
-		}
-
-		public static bool GetButton(string name) {
-			return held.Contains(name);
 		}
 
 		public static bool GetButtonDown(string name) {
@@ -35,12 +26,10 @@ namespace UnityStandardAssets.CrossPlatformInput {
 		}
 
 		public static void SetButtonDown(string name) {
-			held.Add(name);
 			pressed.Add(name);
 		}
 
 		public static void SetButtonUp(string name) {
-			held.Remove(name);
 			released.Add(name);
 		}
 
@@ -53,7 +42,6 @@ namespace UnityStandardAssets.CrossPlatformInput {
 		// Host-only, not the library's API: called by EngineHost.Reset.
 		internal static void HostClear() {
 			axes.Clear();
-			held.Clear();
 			pressed.Clear();
 			released.Clear();
 		}

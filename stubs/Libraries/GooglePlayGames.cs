@@ -68,13 +68,6 @@ namespace GooglePlayGames {
 				callback(user.authenticated);
 		}
 
-		public void ShowLeaderboardUI() {
-			if (best.Count == 0)
-				Debug.Log("Leaderboards: no scores yet");
-			foreach (string board in new List<string>(best.Keys))
-				ShowLeaderboardUI(board);
-		}
-
 		public void ShowLeaderboardUI(string board) {
 			long score;
 			if (!user.authenticated)

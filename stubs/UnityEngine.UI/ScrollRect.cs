@@ -4,13 +4,5 @@ namespace UnityEngine.UI {
 		public RectTransform content;
 		public float horizontalNormalizedPosition;
 		public float verticalNormalizedPosition;
-
-		public Vector2 normalizedPosition {
-			get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-			set {
-				horizontalNormalizedPosition = value.x;
-				verticalNormalizedPosition = value.y;
-			}
-		}
 	}
 }

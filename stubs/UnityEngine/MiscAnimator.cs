@@ -20,11 +20,6 @@ namespace UnityEngine {
 			floats[name] = value;
 		}
 
-		public float GetFloat(string name) {
-			float value;
-			return floats.TryGetValue(name, out value) ? value : 0f;
-		}
-
 		// The clip a trigger starts may carry an animation event; the host ties it to a method (EngineHost.AnimationEvents).
 		public void SetTrigger(string name) {
 			triggers.Add(name);

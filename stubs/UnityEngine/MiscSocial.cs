@@ -5,13 +5,11 @@ using UnityEngine.SocialPlatforms;
 namespace UnityEngine.SocialPlatforms {
 	public interface ILocalUser {
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface ISocialPlatform {
 		ILocalUser localUser { get; }
 		void ReportScore(long score, string board, Action<bool> callback);
-		void ShowLeaderboardUI();
 	}
 }
 
@@ -25,10 +23,6 @@ namespace UnityEngine {
 
 		public static void ReportScore(long score, string board, Action<bool> callback) {
 			Active.ReportScore(score, board, callback);
-		}
-
-		public static void ShowLeaderboardUI() {
-			Active.ShowLeaderboardUI();
 		}
 	}
 }
