@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTests {
+	[Fact]
+	public void NewGameMakesTheLeaderSavesRecordOneAndShowsTheHudAfterASecond() {
+		Play play = TestGame.Start();
+		Controller leader = TestGame.Leader();
+		Assert.Equal(Constants.Main_Lion_Names[0], leader.Name);
+		Assert.Single(UserPrefs.PlayerRecord);
+		Assert.StartsWith(leader.DataKey + "|BlackDragon|M|", UserPrefs.PlayerRecord["1"].ToString());
+		string first = play.Do("show");
+		Assert.Contains("HUD: hidden", first);
+		Assert.Contains("World packs on: off off off", first);
+
+		string screen = play.Do("wait 2") + play.Do("show");
+		Assert.DoesNotContain("HUD: hidden", screen);
+		Assert.Equal("Lvl : 1", GameObject.Find("Level").GetComponentInChildren<Text>().text);
+		Assert.True(GameObject.Find("Tutorial"));
+		Assert.Contains("World packs on: on on on", screen);
+		Assert.DoesNotContain("Screen: Loading", screen);
+	}
+
+	[Fact]
+	public void SecondStartRestoresTheLeaderFromRecordOneAndTheDens() {
+		string folder = TestGame.NewFolder();
+		Play play = new Play(folder);
+		play.Do("wait 2");
+		TestGame.Leader().transform.position = new Vector3(40, 0.3f, 12);
+		TestGame.Leader().SaveData();
+		DenScript den = Object.FindObjectOfType<DenScript>();
+		den.OwnDen = true;
+		den.saveRecord();
+		string key = TestGame.Leader().DataKey;
+
+		new Play(folder).Do("wait 1");
+		Controller leader = TestGame.Leader();
+		Assert.Equal(key, leader.DataKey);
+		Assert.Equal("BlackDragon", leader.name);
+		Assert.Equal(40, leader.transform.position.x, 1);
+		Assert.True(GameObject.Find(den.name).GetComponent<DenScript>().OwnDen);
+		PlayerStatsSystem stats = leader.GetComponent<PlayerStatsSystem>();
+		Assert.True(stats.CurrentHunger < stats.MaxHunger);
+	}
+}
