@@ -149,13 +149,11 @@ public static class OverworldScene {
 		Press(ui, "Sleep", h, 800, 60, false);
 		Press(ui, "JoinClan", h, 900, 60, false);
 
-		GameObject storage = Make.Button("Storage", h, 60, 300, false);
-		GameObject panel = Make.UI("StoragePanel", storage.transform, 200, 300, 160, 90);
+		// The storage panel is the den's "Storage" part: DenScript.DisplayStats finds it (tag) only while shown.
+		GameObject panel = Make.Panel("Storage", h, 130, 300, 200, 90, false);
 		panel.tag = "StoragePanel";
-		panel.AddComponent<Image>();
-		Take("Meat", panel.transform, 170, false);
-		Take("Fruit", panel.transform, 230, true);
-		Make.OnClick(storage, panel, "SetActive");
+		Take("Meat", panel.transform, 90, false);
+		Take("Fruit", panel.transform, 170, true);
 		GameObject denStats = Make.Panel("DenStats", h, 130, 410, 220, 80, false);
 		Make.Label("Text", denStats.transform, 130, 410);
 
@@ -223,7 +221,7 @@ public static class OverworldScene {
 		GameObject miniMap = Make.Panel("MiniMap", hud, 640, 380, 600, 400);
 		GameObject view = Make.UI("MapView", miniMap.transform, 640, 380, 600, 400);
 		ScrollRect scroll = view.AddComponent<ScrollRect>();
-		GameObject map = Make.UI("Map", view.transform, 640, 380, 600, 600);
+		GameObject map = Make.UI("MapImage", view.transform, 640, 380, 600, 600);
 		scroll.content = map.GetComponent<RectTransform>();
 		LevelMap levelMap = miniMap.AddComponent<LevelMap>();
 		levelMap.TerrainObject = terrain;

@@ -93,7 +93,7 @@ public static class ScreenPrinter {
 				states.Add(state);
 			}
 		}
-		s.AppendLine("Dragon at " + d.transform.position + " facing " + N(d.transform.eulerAngles.y) + ", speed " + N(d.DragonModel.velocity.magnitude)
+		s.AppendLine("Dragon at " + d.transform.position + " facing " + N(d.transform.eulerAngles.y) + ", velocity " + d.DragonModel.velocity
 			+ ", " + (d.IsFlaying ? "flying" : "") + (d.IsLanding ? "landed" : "") + (d.IsOnGround ? ", on ground" : "") + (d.isDead ? ", dead" : ""));
 		s.AppendLine("  FlyForce " + N(d.FlyForce) + "; animator: " + string.Join(" ", states));
 	}
@@ -174,7 +174,8 @@ public static class ScreenPrinter {
 				float d = Vector3.Distance(obj.transform.position, leader.transform.position);
 				if (d <= 60) {
 					string store = obj.transform.FindChild("StoreMeat(Clone)") || obj.transform.FindChild("StoreFruit(Clone)") ? " +Store" : "";
-					near.Add(obj.name + " (" + tag + store + ") " + N(d));
+					string health = tag == "Enemy" && obj.GetComponent<Charactor>() ? ", health " + N(obj.GetComponent<Charactor>().getHealth()) : "";
+					near.Add(obj.name + " (" + tag + store + health + ") " + N(d));
 				}
 			}
 		}

@@ -43,9 +43,11 @@ public class Charactor : Animal {
 		gameObject.tag = "Dead";
 	}
 
-	// The body is gone, so no exit trigger will hide the Eat button: it is hidden here.
+	// The body is gone, so no exit trigger will hide the Eat button: it is hidden here. Deactivated
+	// first, so this frame's trigger stay (Destroy waits for the frame's end) cannot show it again.
 	public void EatObject() {
 		SingletonForScripts<UIReferenceManager>.Instance.HideButton("Eat");
+		gameObject.SetActive(false);
 		Destroy(gameObject);
 	}
 

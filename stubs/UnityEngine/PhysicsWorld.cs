@@ -111,10 +111,12 @@ namespace UnityEngine {
 
 			List<Entry> own = new List<Entry>();
 			foreach (Entry e in all) if (ReferenceEquals(e.rb, rb) && !e.c.isTrigger) own.Add(e);
-			Vector3 move = rb.hasMovePosition ? rb.movePosition - t.position : v * dt;
+			// MovePosition teleports a dynamic body (as Unity does); its velocity still moves it.
+			Vector3 jump = rb.hasMovePosition ? rb.movePosition - t.position : Vector3.zero;
+			Vector3 move = jump + v * dt;
 			int steps = (int)Mathf.Clamp((float)System.Math.Ceiling(move.magnitude / MaxSubMove), 1f, 100f);
 			for (int i = 0; i < steps; i++) {
-				t.position += rb.hasMovePosition ? move / steps : rb.velocity * (dt / steps);
+				t.position += jump / steps + rb.velocity * (dt / steps);
 				Resolve(rb, own, all, contacts);
 			}
 			ClearPending(rb);

@@ -1,0 +1,121 @@
+using BehaviorDesigner.Runtime;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Utility;
+using Xunit;
+
+// Jobs 5, 6, 7 and 15: melee, power attack, electric attack, grab.
+public class AttackTests {
+
+	static Play Walk(params string[] lines) {
+		Play play = TestGame.Start();
+		play.Do("wait 2");
+		foreach (string line in lines) {
+			play.Do(line);
+		}
+		return play;
+	}
+
+	static Charactor Creature(string name) {
+		return GameObject.Find("AllAnimals/" + name).GetComponent<Charactor>();
+	}
+
+	static string Sprite(string button) {
+		return GameObject.Find(button).GetComponent<Image>().sprite.name;
+	}
+
+	[Fact]
+	public void AttackBitesTheNearEnemyOnTheGroundAndJumpAttacksInTheAirUntilItDies() {
+		Play play = Walk("stick 0.5 1", "wait 1", "stick 0 1", "wait 4.5", "stick 0 0", "wait 0.5");
+		Charactor deer = Creature("Deer");
+		play.Do("press Attack");
+		Assert.Equal(20 - Constants.PlayerMakeDamage, deer.getHealth());
+		Assert.True(deer.transform.FindChild("Blood(Clone)"));
+
+		play.Do("down Up");
+		play.Do("wait 0.5");
+		play.Do("up Up");
+		play.Do("press Attack");
+		play.Do("wait 0.3");
+		Assert.False(TestGame.Leader().isLanding);
+		Assert.False(deer.IsDeath);
+		play.Do("wait 0.5");
+		Assert.True(deer.IsDeath);
+		Assert.Equal("Dead", deer.tag);
+		Assert.False(deer.GetComponent<BehaviorTree>().enabled);
+		Assert.False(deer.GetComponent<NavMeshAgent>().enabled);
+	}
+
+	[Fact]
+	public void PowerAttackTogglesTheModeAndATapInThePanelThrowsAFireballAtTheTappedPoint() {
+		Play play = Walk("stick 1 0", "wait 3", "stick 0 1", "wait 2", "stick 0 0", "wait 1", "press PowerAttack", "wait 1");
+		Controller leader = TestGame.Leader();
+		SmoothFollow follow = Camera.main.GetComponent<SmoothFollow>();
+		Assert.True(leader.GetComponent<TapControl>().CanPowerAttack);
+		Assert.Equal("pounce-attack-p", Sprite("PowerAttack"));
+		Assert.Equal(5, follow.distance);
+
+		play.Do("down Up");
+		play.Do("wait 0.5");
+		play.Do("up Up");
+		play.Do("tap 100 100");
+		Assert.Null(Object.FindObjectOfType<FireballObject>());
+		play.Do("tap 640 500");
+		FireballObject ball = Object.FindObjectOfType<FireballObject>();
+		Assert.Equal(0, ball.TargetPosition.y, 1);
+		Assert.True(ball.TargetPosition.x > leader.transform.position.x);
+		play.Do("wait 1");
+		Assert.Null(Object.FindObjectOfType<FireballObject>());
+
+		play.Do("press PowerAttack");
+		play.Do("wait 1");
+		Assert.False(leader.GetComponent<TapControl>().CanPowerAttack);
+		Assert.Equal("pounce-attack-up", Sprite("PowerAttack"));
+		Assert.Equal(30, follow.distance);
+	}
+
+	[Fact]
+	public void ElectricAttackMarksEnemiesAndATappedMarkKillsItSpendingTheSavedCharge() {
+		Play play = Walk("stick -1 0", "wait 3", "stick 0 1", "wait 2", "stick 1 0", "wait 3", "stick 0 0", "wait 1");
+		play.Do("press ElectricAttack");
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Target").Length);
+		play.Do("press ElectricAttack");
+		play.Do("wait 0.1");
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Target"));
+
+		play.Do("press ElectricAttack");
+		play.Do("wait 0.1");
+		Charactor wolf = Creature("Wolf");
+		Vector3 mark = Vector3.zero;
+		foreach (ElectricAttakMarkTarget m in Object.FindObjectsOfType<ElectricAttakMarkTarget>()) {
+			if (m.Target == wolf.transform) {
+				mark = m.transform.position;
+			}
+		}
+		play.Do("tap " + mark.x + " " + mark.y);
+		Assert.Equal(0, PlayerPrefs.GetInt("ElectricAttack", -1));
+		play.Do("wait 3");
+		Assert.True(GameObject.Find("ElectricAttackLock"));
+		Assert.False(GameObject.Find("ElectricAttack"));
+		Assert.Equal("Dead", wolf.tag);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Vector3.Distance(TestGame.Leader().transform.position, wolf.transform.position) < 12);
+	}
+
+	[Fact]
+	public void GrabJoinsTheCarcassToTheLeaderAndTheSecondPressLetsGo() {
+		Play play = Walk("stick 0 1", "wait 2.6", "stick 0 0", "wait 1", "press Grab");
+		Controller leader = TestGame.Leader();
+		GrabObject boar = GameObject.Find("Boar").GetComponent<GrabObject>();
+		Assert.Same(leader.GetComponent<Rigidbody>(), boar.GrabJoin.connectedBody);
+		Assert.Same(leader.GetComponent<Rigidbody>(), boar.PelvisisJoint.connectedBody);
+		Assert.False(boar.GetComponent<Animator>().enabled || boar.GetComponent<BehaviorTree>().enabled || boar.GetComponent<CapsuleCollider>().enabled);
+		Assert.True(leader.GetComponent<PlayerCollisionSystem>().isSneak);
+		Assert.Equal(2, leader.WalkSpeed);
+
+		play.Do("press Grab");
+		Assert.Null(boar.GrabJoin.connectedBody);
+		Assert.False(leader.GetComponent<PlayerCollisionSystem>().isSneak);
+		Assert.Equal(8, leader.WalkSpeed);
+	}
+}
