@@ -19,6 +19,17 @@ public static class Make {
 		return obj;
 	}
 
+	// A capsule along z standing 1.5 above the object's feet, as the creatures' colliders are.
+	public static CapsuleCollider Capsule(GameObject obj, float radius, float height, bool trigger) {
+		CapsuleCollider capsule = obj.AddComponent<CapsuleCollider>();
+		capsule.radius = radius;
+		capsule.height = height;
+		capsule.center = new Vector3(0, 1.5f, 0);
+		capsule.direction = 2;
+		capsule.isTrigger = trigger;
+		return capsule;
+	}
+
 	public static GameObject Child(string name, GameObject parent, Vector3 localPosition, bool active = true) {
 		GameObject obj = new GameObject(name);
 		obj.transform.SetParent(parent.transform);
