@@ -18,7 +18,7 @@ public class PopUp : MonoBehaviour {
 		}
 		if (BuyElectricAttack) {
 			if (Monetization.Billing.Purchase("electric_attack")) {
-				UserPrefs.ElectricAttack += 5;
+				UserPrefs.ElectricAttack++;
 			} else {
 				Debug.Log("Purchase not completed: electric_attack");
 			}

@@ -55,9 +55,9 @@ public class WorldTests {
 			Monetization.Billing.SetPaidForTest(false);
 		}
 		play.Do("wait 0.1");
-		Assert.Equal(5, UserPrefs.ElectricAttack);
+		Assert.Equal(1, UserPrefs.ElectricAttack);
 		Assert.True(Hud("ElectricAttack").activeSelf);
-		Assert.Equal("5", Hud("ElectricAttack").GetComponentInChildren<Text>().text);
+		Assert.Equal("1", Hud("ElectricAttack").GetComponentInChildren<Text>().text);
 	}
 
 	[Fact]
