@@ -66,6 +66,18 @@ public static class Make {
 		return obj;
 	}
 
+	// A storage button: its Storage runs method (CollectItem or DropItem) for fruit or meat.
+	public static GameObject StorageButton(string name, Transform parent, float x, float y, float w, float h, bool fruit, string method) {
+		GameObject button = UI(name, parent, x, y, w, h);
+		button.AddComponent<Image>();
+		button.AddComponent<Button>();
+		Storage storage = button.AddComponent<Storage>();
+		storage.Fruit = fruit;
+		storage.Meat = !fruit;
+		OnClick(button, storage, method);
+		return button;
+	}
+
 	public static Text Label(string name, Transform parent, float x, float y, string text = "") {
 		GameObject obj = UI(name, parent, x, y, 160, 30);
 		Text label = obj.AddComponent<Text>();

@@ -206,13 +206,7 @@ public static class OverworldScene {
 	static void Take(string name, Transform panel, float x, bool fruit) {
 		GameObject row = Make.UI(name, panel, x, 300, 60, 90);
 		Make.Label("Text", row.transform, x, 320, "0");
-		GameObject take = Make.UI("Take" + name, row.transform, x, 280, 60, 40);
-		take.AddComponent<Image>();
-		take.AddComponent<Button>();
-		Storage storage = take.AddComponent<Storage>();
-		storage.Fruit = fruit;
-		storage.Meat = !fruit;
-		Make.OnClick(take, storage, "DropItem");
+		Make.StorageButton("Take" + name, row.transform, x, 280, 60, 40, fruit, "DropItem");
 	}
 
 	// The minimap panel (shown by the Map button): a scroll view over the map with one blip per

@@ -189,13 +189,7 @@ public static class Prefabs {
 	// The Store marker put over a carcass or fruit; its button stores it in an owned den.
 	static GameObject StoreMarker(string name, bool fruit) {
 		GameObject marker = Make.UI(name, null, 0, 0, 2, 1);
-		GameObject store = Make.UI("Store", marker.transform, 0, 0, 2, 1);
-		store.AddComponent<Image>();
-		store.AddComponent<Button>();
-		Storage storage = store.AddComponent<Storage>();
-		storage.Fruit = fruit;
-		storage.Meat = !fruit;
-		Make.OnClick(store, storage, "CollectItem");
+		Make.StorageButton("Store", marker.transform, 0, 0, 2, 1, fruit, "CollectItem");
 		return marker;
 	}
 }

@@ -9,20 +9,17 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time { get { return (float)EngineHost.now; } }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static int frameCount { get; internal set; }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal int frame;
@@ -76,7 +73,7 @@ namespace UnityEngine {
 			destroys.Clear();
 			now = fixedTime = 0;
 			Time.frameCount = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = 0;
+			Time.deltaTime = 0;
 			Time.timeScale = 1;
 			Time.fixedDeltaTime = 0.02f;
 			building = stepping = false;
@@ -115,7 +112,6 @@ namespace UnityEngine {
 		public static void Step() {
 			stepping = true;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = 0.02f;
 			Time.deltaTime = 0.02f * Time.timeScale;
 			now += Time.deltaTime;
 			foreach (var m in Live()) if (!m.started && Runs(m)) { m.started = true; Call(m, "Start"); }

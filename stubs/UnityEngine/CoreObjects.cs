@@ -46,7 +46,6 @@ namespace UnityEngine {
 
 		public static Object Instantiate(Object original) { return Clone(original, false, default(Vector3), default(Quaternion)); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, false, default(Vector3), default(Quaternion)); }
 
 		// Deep clone of the hierarchy: every object and component is copied, then references into the copied
 		// hierarchy (fields, lists, arrays, [Serializable] classes) are pointed at the copies, as Unity's serializer does.
@@ -208,36 +207,31 @@ namespace UnityEngine {
 			return r.ToArray();
 		}
 
-		// Depth first, self included; only active objects unless includeInactive.
-		public T GetComponentInChildren<T>(bool includeInactive = false) {
-			var a = GetComponentsInChildren<T>(includeInactive);
+		// Depth first, self included; only active objects.
+		public T GetComponentInChildren<T>() {
+			var a = GetComponentsInChildren<T>();
 			return a.Length > 0 ? a[0] : default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
+		public T[] GetComponentsInChildren<T>() {
 			var r = new List<T>();
-			Collect(r, includeInactive);
+			Collect(r);
 			return r.ToArray();
 		}
 
-		void Collect<T>(List<T> r, bool includeInactive) {
-			if (!includeInactive && !activeInHierarchy) return;
+		void Collect<T>(List<T> r) {
+			if (!activeInHierarchy) return;
 			foreach (var c in components) if (c is T) r.Add((T)(object)c);
-			foreach (var t in transform.children) t.gameObject.Collect(r, includeInactive);
+			foreach (var t in transform.children) t.gameObject.Collect(r);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		// Calls the method on every MonoBehaviour of this object that has it, enabled or not.
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			bool any = false;
+		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			foreach (var c in components.ToArray()) {
 				var m = c as MonoBehaviour;
 				if (m == null || EngineHost.Method(m.GetType(), methodName) == null) continue;
-				any = true;
 				EngineHost.Call(m, methodName, value);
 			}
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		// Active objects only; "a/b" walks down from an object named a.
@@ -268,17 +262,14 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public bool CompareTag(string tag) { return gameObject.tag == tag; }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			gameObject.SendMessage(methodName, value, options);
-		}
 
 		// Called on each copy made by Instantiate, after references are remapped: a component deep-copies
 		// per-instance state here that the generic copy shares.
@@ -304,7 +295,6 @@ namespace UnityEngine {
 
 		// Invokes run on scaled time, after Update, even on a disabled behaviour.
 		public void Invoke(string methodName, float time) { EngineHost.invokes.Add(new EngineHost.Invocation(this, methodName, EngineHost.now + time)); }
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
 		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 		public bool IsInvoking(string methodName) { return EngineHost.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 

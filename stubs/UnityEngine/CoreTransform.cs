@@ -15,19 +15,17 @@ namespace UnityEngine {
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		// Keeps the world position, rotation and scale unless worldPositionStays is false.
-		public void SetParent(Transform p, bool worldPositionStays = true) {
+		// Keeps the world position, rotation and scale.
+		public void SetParent(Transform p) {
 			bool was = gameObject.activeInHierarchy;
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			if (!ReferenceEquals(parentT, null)) parentT.children.Remove(this);
 			parentT = p;
 			if (!ReferenceEquals(p, null)) p.children.Add(this);
-			if (worldPositionStays) {
-				position = pos;
-				rotation = rot;
-				localScale = ReferenceEquals(p, null) ? scale : Div(scale, p.lossyScale);
-			}
+			position = pos;
+			rotation = rot;
+			localScale = ReferenceEquals(p, null) ? scale : Div(scale, p.lossyScale);
 			EngineHost.Activation(gameObject, was);
 		}
 
@@ -93,7 +91,6 @@ namespace UnityEngine {
 
 		public Vector2 anchoredPosition {
 			get { return new Vector2(localPosition.x, localPosition.y); }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
 
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }

@@ -72,8 +72,5 @@ namespace UnityEngine {
 
 	// Data only: the scripts just fetch it; the physics stand-in does not test it.
 	public class CharacterController : Collider {
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		public float height = 2f;
 	}
 }

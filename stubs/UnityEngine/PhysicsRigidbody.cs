@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Rigidbody and ForceMode (UnityEngine): state and forces; Physics.Simulate moves it.
 namespace UnityEngine {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force, Impulse }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity { get; set; }
@@ -17,32 +17,18 @@ namespace UnityEngine {
 		internal Vector3 torque;
 		internal bool hasMovePosition;
 		internal Vector3 movePosition;
-		internal bool hasMoveRotation;
-		internal Quaternion moveRotation;
 
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) {
-			if (mode == ForceMode.Force) force += f;
-			else if (mode == ForceMode.Acceleration) force += f * mass;
-			else if (mode == ForceMode.Impulse) velocity += f / mass;
-			else velocity += f;
+			if (mode == ForceMode.Impulse) velocity += f / mass;
+			else force += f;
 		}
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
-		public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeForce(new Vector3(x, y, z), mode); }
+		public void AddRelativeForce(Vector3 f) { AddForce(transform.rotation * f); }
 
 		// The inertia is taken as the mass about every axis.
-		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) {
-			if (mode == ForceMode.Force) torque += t;
-			else if (mode == ForceMode.Acceleration) torque += t * mass;
-			else if (mode == ForceMode.Impulse) angularVelocity += t / mass;
-			else angularVelocity += t;
-		}
-		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
-		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque(transform.rotation * t, mode); }
-		public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeTorque(new Vector3(x, y, z), mode); }
+		public void AddTorque(float x, float y, float z) { torque += new Vector3(x, y, z); }
+		public void AddRelativeTorque(float x, float y, float z) { torque += transform.rotation * new Vector3(x, y, z); }
 
 		// Taken at the next physics step; the last call before it wins.
 		public void MovePosition(Vector3 position) { hasMovePosition = true; movePosition = position; }
-		public void MoveRotation(Quaternion rotation) { hasMoveRotation = true; moveRotation = rotation; }
 	}
 }

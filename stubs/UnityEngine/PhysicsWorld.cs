@@ -5,11 +5,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
 	public class Collision {
-		public Collider collider { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics {
@@ -75,13 +70,12 @@ namespace UnityEngine {
 		// Each side's GameObject (and its Rigidbody's, when that is another object) gets the other collider, or a Collision.
 		static void SendBoth(string message, Pair p, Vector3? relativeVelocity) {
 			Send(message, p.a, p.b, relativeVelocity);
-			if (relativeVelocity.HasValue) relativeVelocity = -relativeVelocity.Value;
 			Send(message, p.b, p.a, relativeVelocity);
 		}
 		static void Send(string message, Collider self, Collider other, Vector3? relativeVelocity) {
 			if (!Live(self) || !Live(other)) return;
 			object arg = other;
-			if (relativeVelocity.HasValue) arg = new Collision { collider = other, relativeVelocity = relativeVelocity.Value };
+			if (relativeVelocity.HasValue) arg = new Collision();
 			GameObject go = self.gameObject;
 			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 			Rigidbody rb = self.attachedRigidbody;
@@ -92,7 +86,6 @@ namespace UnityEngine {
 			Transform t = rb.transform;
 			if (rb.isKinematic) {
 				if (rb.hasMovePosition) t.position = rb.movePosition;
-				if (rb.hasMoveRotation) t.rotation = rb.moveRotation;
 				ClearPending(rb);
 				return;
 			}
@@ -106,8 +99,7 @@ namespace UnityEngine {
 			rb.velocity = v;
 			rb.angularVelocity = w;
 
-			if (rb.hasMoveRotation) t.rotation = rb.moveRotation;
-			else if (w.sqrMagnitude > 0f) t.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * t.rotation;
+			if (w.sqrMagnitude > 0f) t.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * t.rotation;
 
 			List<Entry> own = new List<Entry>();
 			foreach (Entry e in all) if (ReferenceEquals(e.rb, rb) && !e.c.isTrigger) own.Add(e);
@@ -126,7 +118,6 @@ namespace UnityEngine {
 			rb.force = Vector3.zero;
 			rb.torque = Vector3.zero;
 			rb.hasMovePosition = false;
-			rb.hasMoveRotation = false;
 		}
 
 		// Pushes the body out of the solid colliders of other objects and stops its velocity into them.
@@ -264,7 +255,7 @@ namespace UnityEngine {
 		}
 
 		// The nearest collider the ray enters (triggers included; colliders the ray starts inside are not hit).
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) {
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
 			Vector3 dir = direction.normalized;
 			if (dir.sqrMagnitude == 0f) return false;
@@ -278,25 +269,17 @@ namespace UnityEngine {
 				if (RayShape(s, origin, dir, out t, out n) && t <= best) {
 					best = t;
 					found = true;
-					hitInfo = new RaycastHit { point = origin + dir * t, normal = n, distance = t, collider = c };
+					hitInfo = new RaycastHit { point = origin + dir * t };
 				}
 			}
 			return found;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) {
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance);
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) {
-			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
+			return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity);
 		}
 
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) {
 			return Raycast(start, end - start, out hitInfo, (end - start).magnitude);
-		}
-		public static bool Linecast(Vector3 start, Vector3 end) {
-			RaycastHit hit;
-			return Linecast(start, end, out hit);
 		}
 
 		static bool RayShape(Shape s, Vector3 o, Vector3 d, out float t, out Vector3 n) {
