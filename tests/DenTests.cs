@@ -18,10 +18,6 @@ public class DenTests {
 		play.Do("wait 0.2");
 	}
 
-	static GameObject Hud(string name) {
-		return SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance(name);
-	}
-
 	[Fact]
 	public void HoldingEatAtACarcassFillsTheButtonThenEatsItForHungerAndXp() {
 		Play play = TestGame.Start();
@@ -29,7 +25,7 @@ public class DenTests {
 		Walk(play, 0, 2.4);
 		PlayerStatsSystem stats = TestGame.Leader().GetComponent<PlayerStatsSystem>();
 		stats.CurrentHunger = 1;
-		Image fill = Hud("Eat").transform.FindChild("FillAmount").GetComponent<Image>();
+		Image fill = TestGame.Hud("Eat").transform.FindChild("FillAmount").GetComponent<Image>();
 		play.Do("down Eat");
 		play.Do("wait 0.5");
 		Assert.True(fill.fillAmount > 0.2f);
@@ -43,7 +39,7 @@ public class DenTests {
 		Assert.False(GameObject.Find("Boar"));
 		Assert.Equal(10, stats.CurrentHunger, 0);
 		Assert.Equal(25, UserPrefs.CurrentLevelXP);
-		Assert.False(Hud("Eat").activeSelf);
+		Assert.False(TestGame.Hud("Eat").activeSelf);
 	}
 
 	[Fact]
@@ -73,8 +69,8 @@ public class DenTests {
 		play.Do("wait 2");
 		UserPrefs.QuestIndex = 1;
 		Walk(play, 3, 6.3);
-		Assert.Equal("Rocky Den\nOwned? : NO", Hud("DenStats").GetComponentInChildren<Text>().text);
-		Assert.True(Hud("Pee").activeSelf);
+		Assert.Equal("Rocky Den\nOwned? : NO", TestGame.Hud("DenStats").GetComponentInChildren<Text>().text);
+		Assert.True(TestGame.Hud("Pee").activeSelf);
 		play.Do("press JoinClan");
 		Controller partner = GameObject.FindWithTag("PlayerPartner").GetComponent<Controller>();
 
@@ -83,7 +79,7 @@ public class DenTests {
 		Assert.Equal(2, UserPrefs.QuestIndex);
 		play.Do("wait 3.2");
 		Assert.Equal(50 + Constants.XpMarkArea, UserPrefs.CurrentLevelXP);
-		Assert.Equal("Lvl : 2", Hud("Level").GetComponentInChildren<Text>().text);
+		Assert.Equal("Lvl : 2", TestGame.Hud("Level").GetComponentInChildren<Text>().text);
 
 		play.Do("press Sleep");
 		play.Do("wait 3");
@@ -92,7 +88,7 @@ public class DenTests {
 		play.Do("wait 6");
 		Assert.Equal(100 + Constants.XpSleep, UserPrefs.CurrentLevelXP);
 		Assert.DoesNotContain("HUD: hidden", play.Do("show"));
-		Assert.True(Hud("Sleep").activeSelf);
+		Assert.True(TestGame.Hud("Sleep").activeSelf);
 		Assert.True(partner.PartnerAI.enabled);
 	}
 

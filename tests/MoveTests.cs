@@ -4,11 +4,11 @@ using Xunit;
 
 public class MoveTests {
 	static bool Shown(string button) {
-		return SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance(button).activeSelf;
+		return TestGame.Hud(button).activeSelf;
 	}
 
 	static string Sprite(string button) {
-		return SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance(button).GetComponent<Image>().sprite.name;
+		return TestGame.Hud(button).GetComponent<Image>().sprite.name;
 	}
 
 	[Fact]

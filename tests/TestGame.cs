@@ -11,6 +11,11 @@ static class TestGame {
 		return new Play(NewFolder(), flight);
 	}
 
+	// A HUD element by name, shown or not.
+	public static GameObject Hud(string name) {
+		return SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance(name);
+	}
+
 	public static Controller Leader() {
 		return GameObject.FindWithTag("Player").GetComponent<Controller>();
 	}

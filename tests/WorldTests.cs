@@ -4,10 +4,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class WorldTests {
-	static GameObject Hud(string name) {
-		return SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance(name);
-	}
-
 	[Fact]
 	public void ElectricPickupAddsASavedChargeAndAQuestAndUnpaidBuyGrantsNothing() {
 		Play play = TestGame.Start();
@@ -22,9 +18,9 @@ public class WorldTests {
 		Assert.Contains("Quest done: Find an electric attack", walk);
 		Assert.False(GameObject.Find("ElectricOrb"));
 		Assert.True(GameObject.Find("Treasure(Clone)"));
-		Assert.True(Hud("ElectricAttack").activeSelf);
-		Assert.False(Hud("ElectricAttackLock").activeSelf);
-		Assert.Equal("1", Hud("ElectricAttack").GetComponentInChildren<Text>().text);
+		Assert.True(TestGame.Hud("ElectricAttack").activeSelf);
+		Assert.False(TestGame.Hud("ElectricAttackLock").activeSelf);
+		Assert.Equal("1", TestGame.Hud("ElectricAttack").GetComponentInChildren<Text>().text);
 
 		play.Do("press PowerAttackLock");
 		PopUp buy = GameObject.FindWithTag("PopUp").GetComponent<PopUp>();
@@ -33,7 +29,7 @@ public class WorldTests {
 		play.Do("wait 0.1");
 		Assert.Equal(0, UserPrefs.PowerAttack);
 		Assert.False(GameObject.FindWithTag("PopUp"));
-		Assert.True(Hud("PowerAttackLock").activeSelf);
+		Assert.True(TestGame.Hud("PowerAttackLock").activeSelf);
 	}
 
 	[Fact]
@@ -56,8 +52,8 @@ public class WorldTests {
 		}
 		play.Do("wait 0.1");
 		Assert.Equal(1, UserPrefs.ElectricAttack);
-		Assert.True(Hud("ElectricAttack").activeSelf);
-		Assert.Equal("1", Hud("ElectricAttack").GetComponentInChildren<Text>().text);
+		Assert.True(TestGame.Hud("ElectricAttack").activeSelf);
+		Assert.Equal("1", TestGame.Hud("ElectricAttack").GetComponentInChildren<Text>().text);
 	}
 
 	[Fact]
