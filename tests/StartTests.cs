@@ -23,24 +23,31 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void SecondStartRestoresTheLeaderFromRecordOneAndTheDens() {
+	public void SecondStartRestoresTheLeaderAndPartnersFromTheirRecordsAndTheDens() {
 		string folder = TestGame.NewFolder();
 		Play play = new Play(folder);
 		play.Do("wait 2");
 		TestGame.Leader().transform.position = new Vector3(40, 0.3f, 12);
 		TestGame.Leader().SaveData();
+		Object.FindObjectOfType<PlyerSaveData>().SaveUnit("Ash7", "Ash", "F", new Vector3(-20, 0, 35), "B22633");
 		DenScript den = Object.FindObjectOfType<DenScript>();
 		den.OwnDen = true;
 		den.saveRecord();
 		string key = TestGame.Leader().DataKey;
 
-		new Play(folder).Do("wait 1");
+		new Play(folder);
 		Controller leader = TestGame.Leader();
 		Assert.Equal(key, leader.DataKey);
 		Assert.Equal("BlackDragon", leader.name);
 		Assert.Equal(40, leader.transform.position.x, 1);
+		Controller partner = GameObject.FindWithTag("PlayerPartner").GetComponent<Controller>();
+		Assert.Equal("Ash", partner.name);
+		Assert.True(partner.isFemale);
+		Assert.Equal(-20, partner.transform.position.x, 1);
+		Assert.Equal("B22633", partner.transform.FindChild("dragon").GetComponent<SkinnedMeshRenderer>().material.color.ToHexStringRGB());
 		Assert.True(GameObject.Find(den.name).GetComponent<DenScript>().OwnDen);
 		PlayerStatsSystem stats = leader.GetComponent<PlayerStatsSystem>();
-		Assert.True(stats.CurrentHunger < stats.MaxHunger);
+		Assert.Equal(stats.MaxHunger * 2 / 3, stats.CurrentHunger, 1);
+		Assert.Equal(stats.MaxThirst * 2 / 3, stats.CurrentThirst, 1);
 	}
 }
