@@ -23,20 +23,18 @@ public class GameManager : SingletonForScripts<GameManager> {
 
 	// A held charge shows the attack button, none shows its lock button instead.
 	public void SpecialAttackButtons() {
+		ShowAttackOrLock("PowerAttack", UserPrefs.PowerAttack);
+		ShowAttackOrLock("ElectricAttack", UserPrefs.ElectricAttack);
+	}
+
+	void ShowAttackOrLock(string attack, int charges) {
 		UIReferenceManager ui = SingletonForScripts<UIReferenceManager>.Instance;
-		if (UserPrefs.PowerAttack > 0) {
-			ui.ShowButton("PowerAttack");
-			ui.HideButton("PowerAttackLock");
+		if (charges > 0) {
+			ui.ShowButton(attack);
+			ui.HideButton(attack + "Lock");
 		} else {
-			ui.HideButton("PowerAttack");
-			ui.ShowButton("PowerAttackLock");
-		}
-		if (UserPrefs.ElectricAttack > 0) {
-			ui.ShowButton("ElectricAttack");
-			ui.HideButton("ElectricAttackLock");
-		} else {
-			ui.HideButton("ElectricAttack");
-			ui.ShowButton("ElectricAttackLock");
+			ui.HideButton(attack);
+			ui.ShowButton(attack + "Lock");
 		}
 	}
 
