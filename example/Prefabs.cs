@@ -54,6 +54,7 @@ public static class Prefabs {
 
 		EngineHost.RegisterPrefab("UI/Buy", Popup("Buy", "Buy", "Buy"));
 		EngineHost.RegisterPrefab("UI/Revive", Popup("Revive", "WatchVideo", "WatchVideo"));
+		EngineHost.RegisterPrefab("UI/Treasure", Popup("Treasure", null, null));
 
 		EngineHost.RegisterPrefab("Collect/StoreFruit", StoreMarker("StoreFruit", true));
 		EngineHost.RegisterPrefab("Collect/StoreMeat", StoreMarker("StoreMeat", false));
@@ -65,7 +66,8 @@ public static class Prefabs {
 		dragon.tag = tag;
 		dragon.AddComponent<Animator>();
 		dragon.AddComponent<Rigidbody>();
-		Make.Capsule(dragon, 1.5f, 6, false);
+		// The solid capsule's centre is the one PlayerCollisionSystem gives it on entering and leaving water.
+		Make.Capsule(dragon, 0.6f, 4, false).center = new Vector3(0, 0.6f, 0.6f);
 		Make.Capsule(dragon, 2.2f, 7, true);
 		dragon.AddComponent<AudioSource>();
 		dragon.AddComponent<NavMeshAgent>();
@@ -169,16 +171,18 @@ public static class Prefabs {
 		return entry;
 	}
 
-	// A popup (tag PopUp) with its main button and Close.
+	// A popup (tag PopUp) with its main button, if any, and Close.
 	static GameObject Popup(string name, string button, string method) {
 		GameObject popup = Make.UI(name, null, 640, 360, 500, 300);
 		popup.tag = "PopUp";
 		popup.AddComponent<Image>();
 		PopUp script = popup.AddComponent<PopUp>();
-		GameObject main = Make.UI(button, popup.transform, 540, 280, 160, 60);
-		main.AddComponent<Image>();
-		main.AddComponent<Button>();
-		Make.OnClick(main, script, method);
+		if (button != null) {
+			GameObject main = Make.UI(button, popup.transform, 540, 280, 160, 60);
+			main.AddComponent<Image>();
+			main.AddComponent<Button>();
+			Make.OnClick(main, script, method);
+		}
 		GameObject close = Make.UI("Close", popup.transform, 740, 280, 160, 60);
 		close.AddComponent<Image>();
 		close.AddComponent<Button>();

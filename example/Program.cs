@@ -14,6 +14,7 @@ using UnityStandardAssets.CrossPlatformInput;
 ///   stick H V                         hold the joystick at H,V until the next stick line
 ///   lift V                            hold the lift axis (flight scene)
 ///   tap X Y                           touch screen pixel X,Y for one frame (a button there is clicked)
+///   hit N                             an enemy bites the leader for N (Controller.gethit, as the AI graphs call it)
 ///   type NAME TEXT                    type TEXT into the input field NAME (or ENTRY/NameField), end the edit
 ///   wait S                            run S seconds of frames
 ///   show                              print the screen
@@ -88,6 +89,9 @@ public class Play {
 		case "tap":
 			Tap(Number(w[1]), Number(w[2]));
 			break;
+		case "hit":
+			GameObject.FindWithTag("Player").GetComponent<Controller>().gethit(Number(w[1]));
+			break;
 		case "type":
 			Type(w[1], w.Length > 2 ? w[2] : "");
 			break;
@@ -137,11 +141,12 @@ public class Play {
 		}
 	}
 
-	// The finger is down for one frame; on release a button under it is clicked, as the event system does.
+	// The finger is down for one frame and up for the next; on release a button under it is clicked, as the event system does.
 	void Tap(float x, float y) {
 		Input.HostTouch(new Vector3(x, y, 0));
 		EngineHost.Step();
 		Input.HostTouch(null);
+		EngineHost.Step();
 		Button hit = null;
 		foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>()) {
 			RectTransform rect = button.GetComponent<RectTransform>();

@@ -27,8 +27,9 @@ public static class ScreenPrinter {
 			PlayerStatsSystem st = leader.GetComponent<PlayerStatsSystem>();
 			s.AppendLine("Leader: " + leader.name + " at " + leader.transform.position + " facing " + N(leader.transform.eulerAngles.y)
 				+ ", " + (c.isLanding ? "landed" : "flying") + (c.IsDeath ? ", dead" : ""));
-			s.AppendLine("  health " + N(c.getHealth()) + "/" + c.Health + ", hunger " + N(st.CurrentHunger) + "/" + N(st.MaxHunger)
-				+ ", thirst " + N(st.CurrentThirst) + "/" + N(st.MaxThirst) + ", stamina " + N(st.CurrentSpeedStamina) + "/" + N(st.MaxSpeedStamina));
+			s.AppendLine("  health " + N(c.getHealth()) + "/" + c.Health + ", hunger " + N(st.CurrentHunger) + "/" + N(st.MaxHunger) + Pulsing(st.pSsystem.Hunger)
+				+ ", thirst " + N(st.CurrentThirst) + "/" + N(st.MaxThirst) + Pulsing(st.pSsystem.Thirst)
+				+ ", stamina " + N(st.CurrentSpeedStamina) + "/" + N(st.MaxSpeedStamina) + Pulsing(st.pSsystem.Speed));
 			PlayerCollisionSystem p = leader.GetComponent<PlayerCollisionSystem>();
 			s.AppendLine("  walk speed " + N(c.WalkSpeed) + (p.isSprint ? ", sprinting" : "") + (p.isSneak ? ", sneaking" : "") + (p.isSwim ? ", in water" : "")
 				+ (c.isGrabed ? ", carrying" : "") + (c.isResting ? ", resting" : "") + (!c.isWakeUp ? ", asleep" : "") + (c.isMate ? ", mating" : "")
@@ -69,10 +70,8 @@ public static class ScreenPrinter {
 			PopUp p = popup.GetComponent<PopUp>();
 			s.AppendLine("Popup: " + popup.name.Replace("(Clone)", "") + (p != null && p.BuyPowerAttack ? " (power attack)" : "") + (p != null && p.BuyElectricAttack ? " (electric attack)" : ""));
 		}
-		foreach (string screen in new string[] { "Loading(Clone)", "Treasure(Clone)" }) {
-			if (GameObject.Find(screen)) {
-				s.AppendLine("Screen: " + screen.Replace("(Clone)", ""));
-			}
+		if (GameObject.Find("Loading(Clone)")) {
+			s.AppendLine("Screen: Loading");
 		}
 		Pride(s);
 		Loading loading = Object.FindObjectOfType<Loading>();
@@ -113,8 +112,18 @@ public static class ScreenPrinter {
 			Controller c = member.StatsOf.GetComponent<Controller>();
 			string tint = member.StatsOf.transform.FindChild("dragon").GetComponent<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
 			s.AppendLine("Pride: " + member.LionName.text + " (" + member.StatsOf.tag + ", " + (c.isFemale ? "F" : "M") + ", tint " + tint + ") at " + member.StatsOf.transform.position
-				+ ", health " + N(member.CurrentHealth) + "/" + N(member.MaxHealth) + (member.DeathTimerText.text != "" ? ", back in " + member.DeathTimerText.text : ""));
+				+ ", health " + N(member.CurrentHealth) + "/" + N(member.MaxHealth) + (member.DeathTimerText.text != "" ? ", back in " + member.DeathTimerText.text : "")
+				+ (member.StatsOf.tag == "PlayerPartner" && !c.PartnerAI.enabled ? ", asleep" : ""));
 		}
+		Cub cub = Object.FindObjectOfType<Cub>();
+		if (cub != null) {
+			s.AppendLine("Cub: " + cub.name + " at " + cub.transform.position + ", walk area " + cub.AreaList.Value.Count);
+		}
+	}
+
+	// The top bar icon pulses (its Animator on) while its stat is low.
+	static string Pulsing(Image bar) {
+		return bar.transform.parent.GetComponent<Animator>().enabled ? " pulsing" : "";
 	}
 
 	static void Effects(StringBuilder s) {

@@ -1474,7 +1474,7 @@ public class Controller : Animal
             }
         }
         SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("ElectricAttack", "electric-attack-up");
-
+        activeElectricAttack = false;
     }
 
     public void ElectricAttackOnSelectedTarget(Transform target)
@@ -2198,14 +2198,8 @@ public class Controller : Animal
         {
             if (isLanding)
             {
-                GameObject[] Players = GameObject.FindGameObjectsWithTag("PlayerPartner");
-                for (int i = 0; i < Players.Length; i++)
-                {
-
-                    Players[i].GetComponent<Controller>().goDown = false;
-                    Players[i].GetComponent<Controller>().isLanding = false;
-
-                }
+                goDown = false;
+                isLanding = false;
                 PlayAnimation("FlyBegin");
                 CharactorAnimator.SetFloat("Fly", 1);
                 StartCoroutine(flying());

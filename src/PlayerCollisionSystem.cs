@@ -192,6 +192,7 @@ public class PlayerCollisionSystem : MonoBehaviour {
             Destroy(other.gameObject);
             SingletonForScripts<QuestManager>.Instance.TaskQuestCheck("FindGold");
             SingletonForScripts<SoundManager>.Instance.playGameEffectSound("PowerUp");
+            SingletonForScripts<GameManager>.Instance.SpecialAttackButtons();
             Instantiate(Resources.Load("UI/Treasure"));
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// On the root of the popups UI/Buy and UI/Revive (tagged "PopUp"). Their buttons call Buy()
-// (Buy popup), WatchVideo() (Revive popup) and Close().
+// On the root of the popups UI/Buy, UI/Revive and UI/Treasure (tagged "PopUp"). Their buttons call
+// Buy() (Buy popup), WatchVideo() (Revive popup) and Close().
 public class PopUp : MonoBehaviour {
 
 	public bool BuyPowerAttack;

@@ -1,3 +1,4 @@
+using System.Linq;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
@@ -61,6 +62,7 @@ public class AttackTests {
 		play.Do("tap 100 100");
 		Assert.Null(Object.FindObjectOfType<FireballObject>());
 		play.Do("tap 640 500");
+		Assert.Equal(0, follow.RotationY);
 		FireballObject ball = Object.FindObjectOfType<FireballObject>();
 		Assert.Equal(0, ball.TargetPosition.y, 1);
 		Assert.True(ball.TargetPosition.x > leader.transform.position.x);
@@ -76,30 +78,39 @@ public class AttackTests {
 
 	[Fact]
 	public void ElectricAttackMarksEnemiesAndATappedMarkKillsItSpendingTheSavedCharge() {
-		Play play = Walk("stick -1 0", "wait 3", "stick 0 1", "wait 2", "stick 1 0", "wait 3", "stick 0 0", "wait 1");
+		// Over the GoldChest at (0, 1, -20) and the ElectricOrb at (-20, 1, 0): two charges.
+		Play play = Walk("stick 1 0", "wait 6", "stick 0 1", "wait 2", "stick 1 0", "wait 3", "stick 0 1", "wait 2",
+			"stick 1 0", "wait 3", "stick 0 1", "wait 2", "stick 0 0", "wait 1");
+		Assert.Equal(2, UserPrefs.ElectricAttack);
 		play.Do("press ElectricAttack");
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Target").Length);
 		play.Do("press ElectricAttack");
 		play.Do("wait 0.1");
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Target"));
 
-		play.Do("press ElectricAttack");
-		play.Do("wait 0.1");
 		Charactor wolf = Creature("Wolf");
-		Vector3 mark = Vector3.zero;
-		foreach (ElectricAttakMarkTarget m in Object.FindObjectsOfType<ElectricAttakMarkTarget>()) {
-			if (m.Target == wolf.transform) {
-				mark = m.transform.position;
-			}
-		}
-		play.Do("tap " + mark.x + " " + mark.y);
-		Assert.Equal(0, PlayerPrefs.GetInt("ElectricAttack", -1));
-		play.Do("wait 3");
-		Assert.True(GameObject.Find("ElectricAttackLock"));
-		Assert.False(GameObject.Find("ElectricAttack"));
+		Strike(play, wolf);
+		Assert.Equal(1, PlayerPrefs.GetInt("ElectricAttack", -1));
 		Assert.Equal("Dead", wolf.tag);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Vector3.Distance(TestGame.Leader().transform.position, wolf.transform.position) < 12);
+
+		// One press after a strike marks the enemies left; the last charge spent turns the button to its lock.
+		Charactor deer = Creature("Deer");
+		Strike(play, deer);
+		Assert.Equal("Dead", deer.tag);
+		Assert.Equal(0, PlayerPrefs.GetInt("ElectricAttack", -1));
+		Assert.True(GameObject.Find("ElectricAttackLock"));
+		Assert.False(GameObject.Find("ElectricAttack"));
+	}
+
+	// One press of ElectricAttack, a tap on the target's mark, then the time the strike takes.
+	static void Strike(Play play, Charactor target) {
+		play.Do("press ElectricAttack");
+		play.Do("wait 0.1");
+		ElectricAttakMarkTarget mark = Object.FindObjectsOfType<ElectricAttakMarkTarget>().Single(m => m.Target == target.transform);
+		play.Do("tap " + mark.transform.position.x + " " + mark.transform.position.y);
+		play.Do("wait 3");
 	}
 
 	[Fact]

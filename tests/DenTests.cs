@@ -61,6 +61,12 @@ public class DenTests {
 		play.Do("wait 2");
 		Assert.Equal(77, UserPrefs.CurrentLevelXP);
 		Assert.Equal(stats.MaxThirst, stats.CurrentThirst, 1);
+		play.Do("up Drink");
+
+		// The stick moves the leader through the lake (z -80 to -40), and it walks out on the far side landed.
+		Walk(play, 0, 9);
+		Assert.True(TestGame.Leader().transform.position.z < -84);
+		Assert.Matches(", landed\n  .*\n  walk speed 8\n", play.Do("show"));
 	}
 
 	[Fact]
@@ -83,8 +89,9 @@ public class DenTests {
 
 		play.Do("press Sleep");
 		play.Do("wait 3");
-		Assert.Contains("HUD: hidden", play.Do("show"));
-		Assert.False(partner.PartnerAI.enabled);
+		string asleep = play.Do("show");
+		Assert.Contains("HUD: hidden", asleep);
+		Assert.Matches("Pride: " + partner.name + " .*, asleep\n", asleep);
 		play.Do("wait 6");
 		Assert.Equal(100 + Constants.XpSleep, UserPrefs.CurrentLevelXP);
 		Assert.DoesNotContain("HUD: hidden", play.Do("show"));

@@ -13,7 +13,10 @@ public class MoveTests {
 
 	[Fact]
 	public void StickMovesAndTurnsUpClimbsWithThePrideDownAndInstantLandLandOnGround() {
-		Play play = TestGame.Start();
+		string folder = TestGame.NewFolder();
+		new Play(folder);
+		Object.FindObjectOfType<PlyerSaveData>().SaveUnit("Ash7", "Ash", "F", new Vector3(-10, 0, -10), "B22633");
+		Play play = new Play(folder);
 		play.Do("wait 2");
 		Controller leader = TestGame.Leader();
 		AudioSource animal = SingletonForScripts<SoundManager>.Instance.AnimalSource;
@@ -34,13 +37,14 @@ public class MoveTests {
 		Assert.False(animal.isPlaying);
 		play.Do("press JoinClan");
 		play.Do("wait 1");
-		Controller partner = GameObject.FindWithTag("PlayerPartner").GetComponent<Controller>();
+		Controller[] partners = System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("PlayerPartner"), p => p.GetComponent<Controller>());
+		Assert.Equal(2, partners.Length);
 
 		play.Do("down Up");
 		play.Do("wait 2");
 		Assert.InRange(leader.transform.position.y, 20, 25);
 		Assert.False(leader.isLanding);
-		Assert.Equal(leader.transform.position.y, partner.transform.position.y, 0);
+		Assert.All(partners, partner => Assert.Equal(leader.transform.position.y, partner.transform.position.y, 0));
 		Assert.True(Shown("InstantLandBtn"));
 		play.Do("up Up");
 		play.Do("stick 0 1");
@@ -55,7 +59,7 @@ public class MoveTests {
 		play.Do("press InstantLandBtn");
 		play.Do("wait 1");
 		Assert.True(leader.isLanding);
-		Assert.True(partner.isLanding);
+		Assert.All(partners, partner => Assert.True(partner.isLanding));
 		Assert.Equal(0, leader.transform.position.y, 1);
 		Assert.False(Shown("InstantLandBtn"));
 	}

@@ -66,7 +66,7 @@ public class PrideTests {
 		play.Do("wait 10");
 		Assert.InRange(hunger - stats.CurrentHunger, 0.095f, 0.115f);
 		Assert.InRange(thirst - stats.CurrentThirst, 0.115f, 0.135f);
-		Assert.False(stats.pSsystem.Hunger.transform.parent.GetComponent<Animator>().enabled);
+		Assert.DoesNotContain("pulsing", play.Do("show"));
 		stats.CurrentThirst = 5;
 		hunger = stats.CurrentHunger;
 		play.Do("wait 10");
@@ -74,7 +74,7 @@ public class PrideTests {
 
 		stats.CurrentHunger = 0.5f;
 		play.Do("wait 0.1");
-		Assert.True(stats.pSsystem.Hunger.transform.parent.GetComponent<Animator>().enabled);
+		Assert.Contains("/12 pulsing, thirst", play.Do("show"));
 		stats.CurrentHunger = 0.01f;
 		play.Do("wait 1.1");
 		Assert.True(leader.IsDeath);
@@ -97,12 +97,12 @@ public class PrideTests {
 		play.Do("wait 1");
 		Controller leader = TestGame.Leader();
 		GameObject partner = Tagged("PlayerPartner").Single();
-		leader.gethit(30);
+		play.Do("hit 30");
 		Assert.Equal(70, leader.getHealth());
 		play.Do("wait 1.1");
 		PlayerHealthSystem entry = leader.GetComponent<PlayerStatsSystem>().PlayerStatsHandler;
 		Assert.InRange(entry.CurrentHealth, 70.015f, 70.025f);
-		leader.gethit(80);
+		play.Do("hit 80");
 		Assert.Same(partner, TestGame.Leader().gameObject);
 		Assert.Equal("DeadPlayer", leader.tag);
 		play.Do("wait 0.1");
@@ -157,19 +157,20 @@ public class PrideTests {
 		new Play(folder);
 		UserPrefs.hasCub = true;
 		UserPrefs.Save();
-		new Play(folder).Do("wait 1");
+		Play play = new Play(folder);
+		play.Do("wait 1");
 		Vector3[] eggs = Tagged("Egg").Select(egg => egg.transform.position).ToArray();
 		Assert.Equal(2, eggs.Length);
 		Assert.Contains(GameObject.Find("Cub Area").transform.position, eggs);
 		Assert.Contains(GameObject.Find("Cub Area2").transform.position, eggs);
 		Assert.Empty(Tagged("PlayerPartner"));
 		Cub cub = Object.FindObjectOfType<Cub>();
-		Assert.Equal(4, cub.AreaList.Value.Count);
+		Assert.Contains("\nCub: DragonCub at (-60.0, 0.0, -100.0), walk area 4\n", play.Do("show"));
 		Assert.Same(cub.AreaList, cub.GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().GetVariable("WalkArea"));
 
 		UserPrefs.CurrentLevel = 3;
 		UserPrefs.Save();
-		Play play = new Play(folder);
+		play = new Play(folder);
 		play.Do("wait 1");
 		Assert.Empty(Tagged("Egg"));
 		Controller grown = Tagged("PlayerPartner").Single().GetComponent<Controller>();
@@ -178,7 +179,7 @@ public class PrideTests {
 		Assert.True(UserPrefs.isGrownCubUp);
 		UserPrefs.CurrentLevel = 7;
 		play.Do("wait 0.1");
-		Assert.Null(Object.FindObjectOfType<Cub>());
+		Assert.DoesNotContain("\nCub: ", play.Do("show"));
 
 		new Play(folder).Do("wait 1");
 		Assert.Empty(Tagged("Egg"));

@@ -4,23 +4,38 @@ using UnityEngine.UI;
 using Xunit;
 
 public class WorldTests {
-	[Fact]
-	public void ElectricPickupAddsASavedChargeAndAQuestAndUnpaidBuyGrantsNothing() {
-		Play play = TestGame.Start();
-		play.Do("wait 2");
-		UserPrefs.QuestIndex = 3;
-		play.Do("stick -1 0");
-		play.Do("wait 3");
-		play.Do("stick 0 1");
-		string walk = play.Do("wait 2.5") + play.Do("stick 0 0") + play.Do("wait 0.1");
-		Assert.Equal(1, UserPrefs.ElectricAttack);
-		Assert.Equal(1, PlayerPrefs.GetInt("ElectricAttack"));
-		Assert.Contains("Quest done: Find an electric attack", walk);
-		Assert.False(GameObject.Find("ElectricOrb"));
-		Assert.True(GameObject.Find("Treasure(Clone)"));
+	static string Walk(Play play, params string[] lines) {
+		string said = "";
+		foreach (string line in lines) {
+			said += play.Do(line);
+		}
+		return said + play.Do("stick 0 0") + play.Do("wait 0.1");
+	}
+
+	static void ElectricChargesShownAndTreasureCloses(Play play, int charges) {
+		Assert.Equal(charges, UserPrefs.ElectricAttack);
+		Assert.Equal(charges, PlayerPrefs.GetInt("ElectricAttack"));
 		Assert.True(TestGame.Hud("ElectricAttack").activeSelf);
 		Assert.False(TestGame.Hud("ElectricAttackLock").activeSelf);
-		Assert.Equal("1", TestGame.Hud("ElectricAttack").GetComponentInChildren<Text>().text);
+		Assert.Equal(charges + "", TestGame.Hud("ElectricAttack").GetComponentInChildren<Text>().text);
+		Assert.Contains("Popup: Treasure", play.Do("show"));
+		play.Do("press Close");
+		play.Do("wait 0.1");
+		Assert.False(GameObject.FindWithTag("PopUp"));
+	}
+
+	[Fact]
+	public void GoldAndElectricPickupsAddSavedChargesAndQuestsAndUnpaidBuyGrantsNothing() {
+		Play play = TestGame.Start();
+		play.Do("wait 2");
+		UserPrefs.QuestIndex = 2;
+		// Right about to the GoldChest at (0, 1, -20); then right, ahead, right, ahead to the ElectricOrb at (-20, 1, 0).
+		Assert.Contains("Quest done: Find gold", Walk(play, "stick 1 0", "wait 6", "stick 0 1", "wait 2"));
+		Assert.False(GameObject.Find("GoldChest"));
+		ElectricChargesShownAndTreasureCloses(play, 1);
+		Assert.Contains("Quest done: Find an electric attack", Walk(play, "stick 1 0", "wait 3", "stick 0 1", "wait 2", "stick 1 0", "wait 3", "stick 0 1", "wait 2"));
+		Assert.False(GameObject.Find("ElectricOrb"));
+		ElectricChargesShownAndTreasureCloses(play, 2);
 
 		play.Do("press PowerAttackLock");
 		PopUp buy = GameObject.FindWithTag("PopUp").GetComponent<PopUp>();
