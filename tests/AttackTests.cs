@@ -79,8 +79,10 @@ public class AttackTests {
 	[Fact]
 	public void ElectricAttackMarksEnemiesAndATappedMarkKillsItSpendingTheSavedCharge() {
 		// Over the GoldChest at (0, 1, -20) and the ElectricOrb at (-20, 1, 0): two charges.
-		Play play = Walk("stick 1 0", "wait 6", "stick 0 1", "wait 2", "stick 1 0", "wait 3", "stick 0 1", "wait 2",
-			"stick 1 0", "wait 3", "stick 0 1", "wait 2", "stick 0 0", "wait 1");
+		Play play = Walk();
+		TestGame.Walk(play, 6, 2);
+		TestGame.Walk(play, 3, 2);
+		TestGame.Walk(play, 3, 2);
 		Assert.Equal(2, UserPrefs.ElectricAttack);
 		play.Do("press ElectricAttack");
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Target").Length);

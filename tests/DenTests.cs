@@ -5,24 +5,11 @@ using Xunit;
 // Jobs 8-10: eat and drink, dens and sleep, den storage. The leader starts at (0, 0, 0) facing +z; the
 // Boar carcass lies at (0, 0, 30), the Lake at (0, 0, -60), Rocky Den (Den1) at (60, 0, 0).
 public class DenTests {
-
-	// Turns for `turn` seconds (30 degrees a second; negative turns left), then walks ahead `ahead` seconds.
-	static void Walk(Play play, double turn, double ahead) {
-		if (turn != 0) {
-			play.Do(turn > 0 ? "stick 1 0" : "stick -1 0");
-			play.Do("wait " + System.Math.Abs(turn));
-		}
-		play.Do("stick 0 1");
-		play.Do("wait " + ahead);
-		play.Do("stick 0 0");
-		play.Do("wait 0.2");
-	}
-
 	[Fact]
 	public void HoldingEatAtACarcassFillsTheButtonThenEatsItForHungerAndXp() {
 		Play play = TestGame.Start();
 		play.Do("wait 2");
-		Walk(play, 0, 2.4);
+		TestGame.Walk(play, 0, 2.4);
 		PlayerStatsSystem stats = TestGame.Leader().GetComponent<PlayerStatsSystem>();
 		stats.CurrentHunger = 1;
 		Image fill = TestGame.Hud("Eat").transform.FindChild("FillAmount").GetComponent<Image>();
@@ -46,7 +33,7 @@ public class DenTests {
 	public void DrinkingGivesThirstAnd25XpBelowHalfElse2AndDoesTheWaterQuest() {
 		Play play = TestGame.Start();
 		play.Do("wait 2");
-		Walk(play, 6, 5);
+		TestGame.Walk(play, 6, 5);
 		PlayerStatsSystem stats = TestGame.Leader().GetComponent<PlayerStatsSystem>();
 		stats.CurrentThirst = 2;
 		play.Do("down Drink");
@@ -64,7 +51,7 @@ public class DenTests {
 		play.Do("up Drink");
 
 		// The stick moves the leader through the lake (z -80 to -40), and it walks out on the far side landed.
-		Walk(play, 0, 9);
+		TestGame.Walk(play, 0, 9);
 		Assert.True(TestGame.Leader().transform.position.z < -84);
 		Assert.Matches(", landed\n  .*\n  walk speed 8\n", play.Do("show"));
 	}
@@ -74,7 +61,7 @@ public class DenTests {
 		Play play = TestGame.Start();
 		play.Do("wait 2");
 		UserPrefs.QuestIndex = 1;
-		Walk(play, 3, 6.3);
+		TestGame.Walk(play, 3, 6.3);
 		Assert.Equal("Rocky Den\nOwned? : NO", TestGame.Hud("DenStats").GetComponentInChildren<Text>().text);
 		Assert.True(TestGame.Hud("Pee").activeSelf);
 		play.Do("press JoinClan");
@@ -103,10 +90,10 @@ public class DenTests {
 	public void StoreKeepsTheMeatInTheOwnedDenAndTakeDropsItBesideTheLeader() {
 		Play play = TestGame.Start();
 		play.Do("wait 2");
-		Walk(play, 3, 5);
+		TestGame.Walk(play, 3, 5);
 		play.Do("press Pee");
 		play.Do("wait 3.2");
-		Walk(play, -5, 5.4);
+		TestGame.Walk(play, -5, 5.4);
 		Transform boar = GameObject.Find("Boar").transform;
 		Assert.True(boar.FindChild("StoreMeat(Clone)"));
 		Assert.Contains("\"Stored\"", play.Do("press Store") + play.Do("show"));
@@ -115,7 +102,7 @@ public class DenTests {
 		Assert.DoesNotContain("\"Stored\"", play.Do("show"));
 		Assert.False(boar.FindChild("StoreMeat(Clone)"));
 
-		Walk(play, 5.9, 4.5);
+		TestGame.Walk(play, 5.9, 4.5);
 		Assert.Contains("Meat: 1", play.Do("show"));
 		play.Do("press TakeMeat");
 		Assert.Equal(0, UserPrefs.Meat);

@@ -4,14 +4,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class WorldTests {
-	static string Walk(Play play, params string[] lines) {
-		string said = "";
-		foreach (string line in lines) {
-			said += play.Do(line);
-		}
-		return said + play.Do("stick 0 0") + play.Do("wait 0.1");
-	}
-
 	static void ElectricChargesShownAndTreasureCloses(Play play, int charges) {
 		Assert.Equal(charges, UserPrefs.ElectricAttack);
 		Assert.Equal(charges, PlayerPrefs.GetInt("ElectricAttack"));
@@ -30,10 +22,10 @@ public class WorldTests {
 		play.Do("wait 2");
 		UserPrefs.QuestIndex = 2;
 		// Right about to the GoldChest at (0, 1, -20); then right, ahead, right, ahead to the ElectricOrb at (-20, 1, 0).
-		Assert.Contains("Quest done: Find gold", Walk(play, "stick 1 0", "wait 6", "stick 0 1", "wait 2"));
+		Assert.Contains("Quest done: Find gold", TestGame.Walk(play, 6, 2));
 		Assert.False(GameObject.Find("GoldChest"));
 		ElectricChargesShownAndTreasureCloses(play, 1);
-		Assert.Contains("Quest done: Find an electric attack", Walk(play, "stick 1 0", "wait 3", "stick 0 1", "wait 2", "stick 1 0", "wait 3", "stick 0 1", "wait 2"));
+		Assert.Contains("Quest done: Find an electric attack", TestGame.Walk(play, 3, 2) + TestGame.Walk(play, 3, 2));
 		Assert.False(GameObject.Find("ElectricOrb"));
 		ElectricChargesShownAndTreasureCloses(play, 2);
 
