@@ -82,7 +82,7 @@ public static class Prefabs {
 		foot.AddComponent<ParticleSystem>();
 		Make.Child("dust", foot, Vector3.zero).AddComponent<ParticleSystem>();
 		Make.Child("BloodPoint", dragon, new Vector3(0, 2, 2));
-		Make.Child("MatePosition", dragon, new Vector3(3, 0, 0));
+		Make.Child("MatePosition", dragon, new Vector3(2, 0, 0));
 		Make.Child("PointA", dragon, new Vector3(-5, 0, 5));
 		Make.Child("PointB", dragon, new Vector3(5, 0, 5));
 		Make.Child("PointC", dragon, new Vector3(0, 0, -6));

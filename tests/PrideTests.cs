@@ -119,6 +119,8 @@ public class PrideTests {
 	public void MatingInTheOwnedDenLaysOneEggThatHatchesFromLevelThree() {
 		Play play = TestGame.Start();
 		WalkToDragoness(play);
+		// A player holds the stick until the leader stands right beside her.
+		WalkUntil(play, () => TestGame.Leader().transform.position.x >= 65.5f);
 		play.Do("press Pee");
 		play.Do("wait 3.5");
 		UserPrefs.QuestIndex = 7;
@@ -130,8 +132,12 @@ public class PrideTests {
 		Assert.Single(Tagged("Egg"));
 		Assert.Equal(1, PlayerPrefs.GetInt("hasCub"));
 		Assert.Equal(8, UserPrefs.QuestIndex);
-		play.Do("wait 3");
+		string scene = play.Do("wait 3");
+		Assert.DoesNotContain("Exception", scene);
 		Assert.False(TestGame.Leader().isMate);
+		string after = play.Do("show");
+		Assert.DoesNotContain("HUD: hidden", after);
+		Assert.Contains("Camera: view 70, distance 8, turn 0", after);
 		play.Do("press Mate");
 		Assert.True(TestGame.Leader().isMate);
 		Assert.Single(Tagged("Egg"));
