@@ -26,7 +26,6 @@ public class Play {
 
 	public Play(string saveFolder, bool flight = false) {
 		this.flight = flight;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Directory.CreateDirectory(saveFolder);
 		StartText = Capture(() => {
 			EngineHost.Reset();

@@ -257,12 +257,12 @@ public class Controller : Animal
     public Vector3 getVector3(string rString)
     {
         // Expects text wrapped in one character on each side, such as "(-68.3,0.3,308.5)"; the
-        // first and last characters are dropped before splitting on commas. float.Parse uses the
-        // current culture, so a culture with a comma decimal separator breaks this format.
+        // first and last characters are dropped before splitting on commas. The numbers are read
+        // with the invariant culture, as Vector3.ToString writes them.
         string[] temp = rString.Substring(1, (rString.Length - 2)).Split(',');
-        float x = float.Parse(temp[0]);
-        float y = float.Parse(temp[1]);
-        float z = float.Parse(temp[2]);
+        float x = float.Parse(temp[0], System.Globalization.CultureInfo.InvariantCulture);
+        float y = float.Parse(temp[1], System.Globalization.CultureInfo.InvariantCulture);
+        float z = float.Parse(temp[2], System.Globalization.CultureInfo.InvariantCulture);
         Vector3 rValue = new Vector3(x, y, z);
         return rValue;
     }
@@ -318,12 +318,11 @@ public class Controller : Animal
                     
                     if (LockedObject.transform.parent != null)
                     {
-                        // The locked object's world position is passed through the parent's
-                        // InverseTransformVector, so the chase point is that vector mapped into
-                        // the parent's local axes, not the object's world position.
-                        ElectricObjDistance = Vector3.Distance(transform.position, LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position));
-                        transform.LookAt(LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position));
-                        transform.position = Vector3.Lerp(transform.position, LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position), Time.deltaTime * 2);
+                        // The chase point is the locked object's world position, its local
+                        // position mapped through the parent.
+                        ElectricObjDistance = Vector3.Distance(transform.position, LockedObject.transform.parent.transform.TransformPoint(LockedObject.transform.localPosition));
+                        transform.LookAt(LockedObject.transform.parent.transform.TransformPoint(LockedObject.transform.localPosition));
+                        transform.position = Vector3.Lerp(transform.position, LockedObject.transform.parent.transform.TransformPoint(LockedObject.transform.localPosition), Time.deltaTime * 2);
                     }
                     else
                     {
@@ -861,11 +860,9 @@ public class Controller : Animal
     {
         if (RunEffect == null)
             return;
-        // FootEffect is read here before its own null check below, so a missing "foot" child fails
-        // on this line.
-        offset = transform.eulerAngles.y - FootEffect.GetComponent<ParticleSystem>().startRotation*Mathf.Rad2Deg;
-                
         if (FootEffect) {
+            offset = transform.eulerAngles.y - FootEffect.GetComponent<ParticleSystem>().startRotation*Mathf.Rad2Deg;
+                
             if (value > 0) {
                 FootEffect.SetActive(true);
                 FootEffect.GetComponent<ParticleSystem>().startRotation = transform.eulerAngles.y * Mathf.Deg2Rad;
@@ -1346,6 +1343,7 @@ public class Controller : Animal
             {
                 _collisionSystem.DenObject.GetComponent<DenScript>().OwnDen = true;
                 _collisionSystem.DenObject.GetComponent<DenScript>().saveRecord();
+                SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Storage");
                 _collisionSystem.DenObject.GetComponent<DenScript>().DisplayStats();
             }
 
@@ -1505,7 +1503,7 @@ public class Controller : Animal
         Vector3 DistancePosition;
         if (LockedObject.transform.parent != null)
         {
-            DistancePosition = target.parent.transform.InverseTransformVector(target.position);
+            DistancePosition = target.parent.transform.TransformPoint(target.localPosition);
         }
         else
         {
@@ -1880,6 +1878,7 @@ public class Controller : Animal
             GameObject partner = GameObject.FindGameObjectWithTag("PlayerPartner");
             if (partner)
             {
+                isActive = false;
                 SetVariables();
                 partner.GetComponent<Controller>().setPartnerOrPlayer(true);
                 StartCoroutine(SetPlayerAlive());
@@ -2170,7 +2169,7 @@ public class Controller : Animal
         _collisionSystem.ClanObject.gameObject.tag = "PlayerPartner";
         _collisionSystem.ClanObject.GetComponent<PlayerStatsSystem>().enabled = true;
         _collisionSystem.ClanObject.GetComponent<PlayerStatsSystem>().Awake();
-        _collisionSystem.ClanObject.GetComponent<Controller>().DataKey = (this.gameObject.name + UnityEngine.Random.Range(1, 15));
+        _collisionSystem.ClanObject.GetComponent<Controller>().DataKey = (clanName + UnityEngine.Random.Range(1, 15));
         _collisionSystem.ClanObject.GetComponent<Controller>().SaveData();
         SingletonForScripts<UIReferenceManager>.Instance.HideButton("JoinClan");
     }

@@ -110,6 +110,7 @@ public class DenScript : MonoBehaviour {
     {
         if (OwnDen)
         {
+            LoadData();
             FruitAmount++;
             SaveData();
             DisplayStats();
@@ -145,6 +146,7 @@ public class DenScript : MonoBehaviour {
     {
         if (OwnDen)
         {
+            LoadData();
             MeatAmount++;
             SaveData();
             DisplayStats();

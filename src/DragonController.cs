@@ -157,9 +157,7 @@ public class DragonController : MonoBehaviour
 				// Turn strength shrinks as pitch grows: with turnForcePercent 1.3 and hMove.y 1,
 				// the torque factor is 0.3.
 				float tun = (turnForcePercent - Mathf.Abs(hMove.y));
-				// This branch applies world-space torque while the left turn uses relative torque,
-				// so they match only when the body is upright.
-				DragonModel.AddTorque(  0, tun * DragonModel.mass , 0 );
+				DragonModel.AddRelativeTorque(  0, tun * DragonModel.mass , 0 );
 		
 			}
 

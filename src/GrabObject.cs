@@ -44,6 +44,7 @@ public class GrabObject : MonoBehaviour {
 		if(gameObject.name.Contains("Cub")){
 			if(PlayerObject.GetComponent<Charactor>())
 			PlayerObject.GetComponent<Charactor>().enabled = true;
+			PlayerObject.GetComponent<Animator>().enabled = true;
 			PlayerObject.GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = true;
 			PlayerObject.GetComponent<Rigidbody>().isKinematic = true;
 			PlayerObject.GetComponent<Rigidbody>().useGravity = true;

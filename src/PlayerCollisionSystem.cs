@@ -321,7 +321,7 @@ public class PlayerCollisionSystem : MonoBehaviour {
             return;
         }
 
-        if (other.gameObject.tag == "DenArea" && !other.gameObject.GetComponent<DenScript>().OwnDen)
+        if (other.gameObject.tag == "DenArea" && !other.gameObject.GetComponent<DenScript>().OwnDen && _controller.isLanding)
         {
             SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Pee");
         }

@@ -81,8 +81,9 @@ public class PlayerHealthSystem : MonoBehaviour {
             transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().SetTopStats(CurrentSpeed, MaxSpeed, CurrentHealth, MaxHealth, CurrentHunger, MaxHunger, CurrentThirst, MaxThirst);
         }
 
-        // Below 1 health the top health bar is forced empty even if the ratio would show a sliver.
-        if (CurrentHealth < 1)
+        // Below 1 health the top health bar is forced empty even if the ratio would show a sliver,
+        // for the player, or for any member while no player is left alive.
+        if (CurrentHealth < 1 && (StatsOf.tag == "Player" || !GameObject.FindWithTag("Player")))
         {
             transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().Health.fillAmount = 0;
         }

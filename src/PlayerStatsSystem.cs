@@ -129,12 +129,12 @@ public class PlayerStatsSystem : MonoBehaviour {
             if (this.gameObject.tag == "PlayerPartner") {
                 GetComponent<NavMeshAgent>().enabled = false;
                 GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = false;
-                // Untagging means the partner is no longer counted just below, nor picked up by
+                // Untagging means the partner is no longer counted as a partner, nor picked up by
                 // the group controls.
                 this.gameObject.tag = "Untagged";
             }
             //mark the player as dead and show the revive popup when no partner is left
-            if (GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) {
+            else if (GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) {
                 this.gameObject.tag = "DeadPlayer";
                 Instantiate(Resources.Load("UI/Revive"));
             }

@@ -97,13 +97,13 @@ public class PlyerSaveData : MonoBehaviour {
 		Debug.Log ("Start position is : "+ StartPosition);
         count = PlayerRecord.Count;
         RecordString = ID + "|" + Name +"|" + Gender + "|" + StartPosition.ToString() + "|" + tintColor;
-        // Matches by ID substring on the first field. The first match is overwritten in place;
-        // otherwise the record is added under the next key.
+        // Matches the ID against the first field. The match is overwritten in place; otherwise the
+        // record is added under the next key.
         for (int i = 0; i < count; i++) {
             
             // Keys are 1 through Count, so a gap in the numbering would leave later records
             // unchecked.
-            if ((PlayerRecord[string.Empty + (i + 1)]) != null && PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0].Contains(ID)) {
+            if ((PlayerRecord[string.Empty + (i + 1)]) != null && PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0] == ID) {
                 Debug.Log("This id is there : " + ID);
                 PlayerRecord[string.Empty + (i + 1)] = RecordString;
                 SaveRecord();

@@ -36,7 +36,8 @@ public class PopUp : MonoBehaviour {
 	void OnVideoFinished(bool watched) {
 		if (watched) {
 			GameObject leader = null;
-			// A partner that starved last is tagged DeadPlayer too; the leader is the active one.
+			// A leader that handed over is tagged DeadPlayer too until it is back; the leader is the
+			// active one.
 			foreach (GameObject dead in GameObject.FindGameObjectsWithTag("DeadPlayer")) {
 				if (leader == null || dead.GetComponent<Controller>().isActive) {
 					leader = dead;

@@ -90,6 +90,8 @@ public class AttackTests {
 		play.Do("wait 0.1");
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Target"));
 
+		// The animals' group turned a quarter round: the strike goes for the wolf where it stands.
+		GameObject.Find("AllAnimals").transform.Rotate(0, -90, 0);
 		Charactor wolf = Creature("Wolf");
 		Strike(play, wolf);
 		Assert.Equal(1, PlayerPrefs.GetInt("ElectricAttack", -1));
@@ -112,7 +114,10 @@ public class AttackTests {
 		play.Do("wait 0.1");
 		ElectricAttakMarkTarget mark = Object.FindObjectsOfType<ElectricAttakMarkTarget>().Single(m => m.Target == target.transform);
 		play.Do("tap " + mark.transform.position.x + " " + mark.transform.position.y);
-		play.Do("wait 3");
+		play.Do("wait 0.2");
+		Transform leader = TestGame.Leader().transform;
+		Assert.True(Vector3.Dot(leader.forward, (target.transform.position - leader.position).normalized) > 0.99f);
+		play.Do("wait 2.8");
 	}
 
 	[Fact]

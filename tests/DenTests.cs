@@ -68,6 +68,7 @@ public class DenTests {
 		Controller partner = GameObject.FindWithTag("PlayerPartner").GetComponent<Controller>();
 
 		play.Do("press Pee");
+		Assert.True(TestGame.Hud("Storage").activeSelf);
 		Assert.Equal("Rocky Den|True", UserPrefs.DenRecord["Den1"]);
 		Assert.Equal(2, UserPrefs.QuestIndex);
 		play.Do("wait 3.2");
@@ -96,16 +97,18 @@ public class DenTests {
 		TestGame.Walk(play, -5, 5.4);
 		Transform boar = GameObject.Find("Boar").transform;
 		Assert.True(boar.FindChild("StoreMeat(Clone)"));
+		// Two more were stored before, out of this den's sight: the store adds to them.
+		UserPrefs.Meat = 2;
 		Assert.Contains("\"Stored\"", play.Do("press Store") + play.Do("show"));
-		Assert.Equal(1, UserPrefs.Meat);
+		Assert.Equal(3, UserPrefs.Meat);
 		play.Do("wait 1");
 		Assert.DoesNotContain("\"Stored\"", play.Do("show"));
 		Assert.False(boar.FindChild("StoreMeat(Clone)"));
 
 		TestGame.Walk(play, 5.9, 4.5);
-		Assert.Contains("Meat: 1", play.Do("show"));
+		Assert.Contains("Meat: 3", play.Do("show"));
 		play.Do("press TakeMeat");
-		Assert.Equal(0, UserPrefs.Meat);
+		Assert.Equal(2, UserPrefs.Meat);
 		GameObject meat = System.Array.Find(GameObject.FindGameObjectsWithTag("Dead"), dead => dead.name == "Meat");
 		Assert.True(Vector3.Distance(meat.transform.position, TestGame.Leader().transform.position) < 2);
 	}

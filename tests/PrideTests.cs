@@ -52,6 +52,7 @@ public class PrideTests {
 		WalkUntil(play, () => GameObject.Find("JoinClan"));
 		play.Do("press JoinClan");
 		Assert.Equal("PlayerPartner", partner.tag);
+		Assert.StartsWith(partner.name, partner.GetComponent<Controller>().DataKey);
 		Assert.Equal(3, UserPrefs.PlayerRecord.Count);
 	}
 
@@ -107,12 +108,25 @@ public class PrideTests {
 		Assert.Equal("DeadPlayer", leader.tag);
 		play.Do("wait 0.1");
 		Assert.Equal("15", entry.DeathTimerText.text);
-		play.Do("wait 12.3");
+		// The dead leader, left in the unowned den, offers Pee no more once the new one walks out.
+		TestGame.Walk(play, 0, 4);
+		Assert.False(TestGame.Hud("Pee").activeSelf);
+		play.Do("wait 8.1");
 		Assert.Equal("3", entry.DeathTimerText.text);
 		play.Do("wait 2.8");
 		Assert.Equal("PlayerPartner", leader.tag);
 		Assert.False(leader.IsDeath);
 		Assert.Equal(leader.Health, leader.getHealth());
+
+		// The last partner starving while the leader lives opens no revive popup and leaves the
+		// leader's health bar full.
+		play.Do("press BlackDragon/Select");
+		partner.GetComponent<PlayerStatsSystem>().CurrentHunger = 0.01f;
+		play.Do("wait 1.1");
+		Assert.True(partner.GetComponent<Controller>().IsDeath);
+		Assert.Same(leader, TestGame.Leader());
+		Assert.DoesNotContain("Popup:", play.Do("show"));
+		Assert.Equal(1, GameObject.Find("TopStats").GetComponent<PlayerSelectionSystem>().Health.fillAmount);
 	}
 
 	[Fact]

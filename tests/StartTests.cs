@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -29,13 +30,21 @@ public class StartTests {
 		play.Do("wait 2");
 		TestGame.Leader().transform.position = new Vector3(40, 0.3f, 12);
 		TestGame.Leader().SaveData();
-		Object.FindObjectOfType<PlyerSaveData>().SaveUnit("Ash7", "Ash", "F", new Vector3(-20, 0, 35), "B22633");
+		Object.FindObjectOfType<PlyerSaveData>().SaveUnit("Ash12", "Ash", "F", new Vector3(-20, 0, 35), "B22633");
+		Object.FindObjectOfType<PlyerSaveData>().SaveUnit("Ash1", "Ash", "M", new Vector3(10, 0, 35), "8C4512");
 		DenScript den = Object.FindObjectOfType<DenScript>();
 		den.OwnDen = true;
 		den.saveRecord();
 		string key = TestGame.Leader().DataKey;
 
-		new Play(folder);
+		// On a device whose culture writes decimals with a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			new Play(folder);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		Controller leader = TestGame.Leader();
 		Assert.Equal(key, leader.DataKey);
 		Assert.Equal("BlackDragon", leader.name);
@@ -44,6 +53,7 @@ public class StartTests {
 		Assert.Equal("Ash", partner.name);
 		Assert.True(partner.isFemale);
 		Assert.Equal(-20, partner.transform.position.x, 1);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("PlayerPartner").Length);
 		Assert.Equal("B22633", partner.transform.FindChild("dragon").GetComponent<SkinnedMeshRenderer>().material.color.ToHexStringRGB());
 		Assert.True(GameObject.Find(den.name).GetComponent<DenScript>().OwnDen);
 		PlayerStatsSystem stats = leader.GetComponent<PlayerStatsSystem>();
